@@ -110,7 +110,7 @@ namespace TranslateIt
         /// <returns>definition for the given word. if not returns phrase "-1".</returns>
         public string Find(string SearchedWord) // uses a binary search.
         {
-            int Lo = 2; // bottom
+            int Lo = 1; // bottom: slot 1 ends the type, so Md = 1 reads entry 2, the first word.
             // Md reads slots Md and Md+1, and Hi at WordCount keeps Md+1 within the last slot of
             // the .pdx.
             int Hi = (int)WordCount; // top

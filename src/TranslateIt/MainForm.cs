@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Clip;
 
 namespace TranslateIt
 {
@@ -17,7 +18,7 @@ namespace TranslateIt
         {
             dict = new Dict(DictName);
             Text = dict.GetDictName() + " - " + dict.GetDictType() + " (" + dict.GetWordCount() + " words)";
-            ClientSize = new Size(480, 300);
+            ClientSize = new Size(560, 300);
 
             Button translate = new Button();
             translate.Text = "Translate";
@@ -39,6 +40,25 @@ namespace TranslateIt
             Controls.Add(Result);
             Controls.Add(top);
             ActiveControl = Word;
+
+            // Edit menu: each item works on the focused text box through Clipbrd.
+            MenuItem undo = new MenuItem("Undo", delegate { Clipbrd.Undo(ActiveControl.Handle); });
+            MenuItem paste = new MenuItem("Paste", delegate { Clipbrd.Paste(ActiveControl.Handle); });
+            MenuItem edit = new MenuItem("Edit", new MenuItem[] {
+                undo,
+                new MenuItem("Cut", delegate { Clipbrd.Cut(ActiveControl.Handle); }),
+                new MenuItem("Copy", delegate { Clipbrd.Copy(ActiveControl.Handle); }),
+                paste,
+                new MenuItem("Delete", delegate { Clipbrd.Clear(ActiveControl.Handle); }),
+                new MenuItem("-"),
+                new MenuItem("Translate clipboard", delegate { Word.Text = Clipbrd.GetText(); Translate(); }),
+                new MenuItem("Empty clipboard", delegate { Clipbrd.EmptyClipboard_(); }) });
+            edit.Popup += delegate
+            {
+                undo.Enabled = Clipbrd.CanUndo(ActiveControl.Handle);
+                paste.Enabled = Clipbrd.ClipboardHasText();
+            };
+            Menu = new MainMenu(new MenuItem[] { edit });
         }
 
         /// <summary>

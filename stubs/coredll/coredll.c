@@ -82,8 +82,9 @@ int EmptyClipboard(void)
 /* Gives the text as null-terminated UTF-16, valid until the next call. */
 void *GetClipboardData(uint32_t uFormat)
 {
+    if (uFormat != CF_UNICODETEXT) return NULL;
     MonoString *text = (MonoString *)call("Clipboard", "GetText", 0, NULL, NULL);
-    if (uFormat != CF_UNICODETEXT || !text) return NULL;
+    if (!text) return NULL;
     int length = mono_string_length(text);
     free(clipboard_text);
     clipboard_text = calloc(length + 1, sizeof *clipboard_text);

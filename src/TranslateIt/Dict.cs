@@ -44,13 +44,25 @@ namespace TranslateIt
                 int StartAdr = 0;
                 // The first .idx line is skipped and adds no offset; every later line is one
                 // entry's length in characters.
-                sridx.ReadLine();
-                while ((Lne = sridx.ReadLine()) != null)
+                try
                 {
-                    // Each slot holds the running end offset of an entry, e.g. lengths 10 and 7
-                    // give 24 then 42.
-                    StartAdr += int.Parse(Lne) * 2 + 4;
-                    bwpdx.Write(StartAdr);
+                    sridx.ReadLine();
+                    while ((Lne = sridx.ReadLine()) != null)
+                    {
+                        // Each slot holds the running end offset of an entry, e.g. lengths 10 and 7
+                        // give 24 then 42.
+                        StartAdr += int.Parse(Lne) * 2 + 4;
+                        bwpdx.Write(StartAdr);
+                    }
+                }
+                catch
+                {
+                    // A line that does not parse leaves no partial .pdx for later runs to trust.
+                    bwpdx.Close();
+                    sridx.Close();
+                    srdct.Close();
+                    File.Delete(DictName + ".pdx");
+                    throw;
                 }
                 bwpdx.Close();
                 sridx.Close();

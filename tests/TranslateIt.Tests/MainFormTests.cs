@@ -25,6 +25,19 @@ namespace TranslateIt.Tests
             Assert.Equal("Sample English-French - ENGLISH TO FRENCH (7 words)", Form.Text);
         }
 
+        [Fact]
+        public void LeavesNoIndexWhenAnIdxLineDoesNotParse()
+        {
+            string bad = Path.Combine(Path.GetTempPath(), "blankline");
+            File.WriteAllText(bad + ".dct", "");
+            File.WriteAllText(bad + ".idx", "5\n21\n17\n\n");
+            File.Delete(bad + ".pdx");
+            // The second open fails the same way only if the first closed every file.
+            for (int run = 0; run < 2; run++)
+                Assert.Throws<FormatException>(() => new MainForm(bad));
+            Assert.False(File.Exists(bad + ".pdx"));
+        }
+
         [Theory]
         [InlineData("book", "• livre\r\n• réserver")]
         [InlineData("Berlin", "• Berlin")]

@@ -174,7 +174,7 @@ namespace TranslateIt
                             if ((DefWrd.Trim() != "") && (DefWrd.Trim()[0] == '{')) //wordnet special
                                 return DefWrd.Trim();
                             else
-                                if ((DefWrd.Trim() != "") && (DefWrd[0] != '['))
+                                if ((DefWrd.Trim() != "") && (DefWrd.Trim()[0] != '['))
                                     strDef += "• " + DefWrd.Trim() + '\r' + '\n';
                         }
                         // Drops only the line break after the last bullet.

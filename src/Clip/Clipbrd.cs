@@ -156,7 +156,7 @@ namespace Clip
             // The handle stays owned by the clipboard and is only valid while it is open, so the
             // text is copied before CloseClipboard.
             hGlb = GetClipboardData(CF_UNICODETEXT);
-            if (hGlb.ToInt32() == 0) return "";
+            if (hGlb.ToInt32() == 0) { CloseClipboard(); return ""; }
             // Reads up to the first null character.
             string s = Marshal.PtrToStringUni(hGlb);
             CloseClipboard();

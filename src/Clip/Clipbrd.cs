@@ -19,17 +19,17 @@ namespace Clip
 #endregion
 
 #region Win32 DLL's
-        [System.Runtime.InteropServices.DllImport("coredll.dll")]
+        [DllImport("coredll.dll")]
         private static extern IntPtr SendMessage(IntPtr hWnd, uint wMsg, uint wParam, uint lParam);
-        [DllImport("Coredll.dll")]
+        [DllImport("coredll.dll")]
         private static extern bool IsClipboardFormatAvailable(uint uFormat);
-        [System.Runtime.InteropServices.DllImportAttribute("Coredll.dll")]
+        [DllImport("coredll.dll")]
         private static extern bool OpenClipboard(IntPtr hWndNewOwner);
-        [System.Runtime.InteropServices.DllImportAttribute("Coredll.dll")]
+        [DllImport("coredll.dll")]
         private static extern bool CloseClipboard();
-        [System.Runtime.InteropServices.DllImportAttribute("Coredll.dll")]
+        [DllImport("coredll.dll")]
         private static extern bool EmptyClipboard();
-        [DllImport("Coredll.dll")]
+        [DllImport("coredll.dll")]
         private static extern System.IntPtr GetClipboardData(uint uFormat);
 #endregion
 

@@ -2,7 +2,7 @@
  * Stand-in for Windows CE's coredll.dll, so that src/Clip/Clipbrd.cs runs under Mono on Linux.
  * It exports the six functions Clipbrd imports and does their work through Mono's own
  * System.Windows.Forms in the calling process, by Mono's embedding API. The dllmap in
- * src/TranslateIt/App.config points both "coredll.dll" and "Coredll.dll" here.
+ * src/TranslateIt/App.config points "coredll.dll" here.
  */
 #include <stdint.h>
 #include <stdlib.h>

@@ -30,7 +30,7 @@ namespace Clip
         [DllImport("coredll.dll")]
         private static extern bool EmptyClipboard();
         [DllImport("coredll.dll")]
-        private static extern System.IntPtr GetClipboardData(uint uFormat);
+        private static extern IntPtr GetClipboardData(uint uFormat);
 #endregion
 
 #region Edit stuff...
@@ -141,7 +141,7 @@ namespace Clip
         {
             // A zero owner handle opens the clipboard for the current task rather than a window.
             // True means the clipboard was opened; the EmptyClipboard result is not checked.
-            if (!OpenClipboard(new System.IntPtr())) return false;
+            if (!OpenClipboard(new IntPtr())) return false;
             EmptyClipboard();
             CloseClipboard();
             return true;
@@ -151,7 +151,7 @@ namespace Clip
             // An empty string stands for no text, a clipboard that could not be opened, or no data
             // handle.
             if (!ClipboardHasText()) return "";
-            if (!OpenClipboard(new System.IntPtr())) return "";
+            if (!OpenClipboard(new IntPtr())) return "";
             IntPtr hGlb;
             // The handle stays owned by the clipboard and is only valid while it is open, so the
             // text is copied before CloseClipboard.

@@ -9,7 +9,7 @@ namespace TranslateIt
     /// </summary>
     internal class Dict
     {
-        private BinaryReader srdct;
+        private BinaryReader brdct;
         private BinaryReader pdx;
 
         private string DictionaryName; //name of the dictionary from pdx
@@ -34,7 +34,7 @@ namespace TranslateIt
 
             // The .dct holds entries back to back: name, type, then words, each as UTF-16 code
             // units plus 4 trailing bytes that are read but not decoded.
-            srdct = new BinaryReader(File.Open(DictName + ".dct", FileMode.Open));
+            brdct = new BinaryReader(File.Open(DictName + ".dct", FileMode.Open));
 
             // create the index if not allready done.
             if (!File.Exists(DictName + ".pdx"))
@@ -60,7 +60,7 @@ namespace TranslateIt
                     // A line that does not parse leaves no partial .pdx for later runs to trust.
                     bwpdx.Close();
                     sridx.Close();
-                    srdct.Close();
+                    brdct.Close();
                     File.Delete(DictName + ".pdx");
                     throw;
                 }
@@ -78,7 +78,7 @@ namespace TranslateIt
             byte[] buff = new byte[dictlen * 2 + 4];
             // This read leaves the stream at the start of the next entry, which the type read
             // below relies on.
-            srdct.Read(buff, 0, buff.Length);
+            brdct.Read(buff, 0, buff.Length);
             int y = dictlen % 6;
             for (int x = 0; x < dictlen * 2; x += 2)
             {
@@ -93,7 +93,7 @@ namespace TranslateIt
             dictlen = ((pdx.ReadInt32() - (dictlen * 2 + 4)) - 4) / 2;
             name = new Char[dictlen];
             buff = new byte[dictlen * 2 + 4];
-            srdct.Read(buff, 0, buff.Length);
+            brdct.Read(buff, 0, buff.Length);
             y = dictlen % 6;
             for (int x = 0; x < dictlen * 2; x += 2)
             {
@@ -142,8 +142,8 @@ namespace TranslateIt
                 // 30-byte read.
                 len = (pos1 - pos0 - 4) / 2;
                 byte[] buff = new byte[len * 2 + 4];
-                srdct.BaseStream.Position = pos0;
-                srdct.Read(buff, 0, buff.Length);
+                brdct.BaseStream.Position = pos0;
+                brdct.Read(buff, 0, buff.Length);
                 int y = len % 6;
                 char[] result = new char[len];
                 for (int x = 0; x < len * 2; x += 2)
